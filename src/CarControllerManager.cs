@@ -18,5 +18,6 @@ public class CarControllerManager : MonoBehaviour
 
 	void InitializeData(int level)
 	{
+		CarData = LevelData[level - 1].CarData;
 	}
 }

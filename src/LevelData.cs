@@ -1,0 +1,6 @@
+// One level's data, set with the scene.
+[System.Serializable]
+public class LevelData
+{
+    public CarData CarData;
+}
