@@ -81,12 +81,12 @@ public class CollisionDetection : MonoBehaviour
             if (obj.CompareTag("LoadingPoint"))
             {
                 highlighter.SetActive(false);
-                carLoaded = false;
+                gameObject.GetComponent<RobotSwitchControls>().isLoaded = false;
             }
             else if (obj.CompareTag("ParkingPoint"))
             {
                 highlighter.SetActive(false);
-                carParked = false;
+                gameObject.GetComponent<RobotSwitchControls>().isParked = false;
             }
         }
         else if (myobject == "Truck")
