@@ -77,7 +77,7 @@ public class RCC_EnterExitCar : MonoBehaviour {
 		// The key only exits after the waitTime lock from Act has cleared, so the same key press
 		// that entered cannot eject the player at once.
 		if (RCC_Settings.Instance.controllerType == RCC_Settings.ControllerType.Keyboard && Input.GetKeyDown (RCC_Settings.Instance.enterExitVehicleKB) && opened && !temp) {
-			GetOut ();
+			GetOutCar ();
 			opened = false;
 			temp = false;
 		}

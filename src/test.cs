@@ -50,9 +50,9 @@ public class test : MonoBehaviour
 
         if (Body_Slider.value != 0.5)
         {
-            // At either limit, the slider snaps back to 0.5. On level 1, the task completes 5
-            // seconds later.
-            if (angle <= minBody || angle >= maxBody)
+            // At the limit the slider pushes toward, it snaps back to 0.5. On level 1, the task
+            // completes 5 seconds later.
+            if ((angle <= minBody && Body_Slider.value < 0.3) || (angle >= maxBody && Body_Slider.value > 0.7))
             {
                 if (GameManager.Instance.CurrentLevel == 1)
                 {

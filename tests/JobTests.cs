@@ -139,6 +139,11 @@ public class JobTests
         Assert.Equal(0, level.gameManager.tasksDone);
         Level.Frames(10);
         Assert.Equal(1, level.gameManager.tasksDone);
+        slider.value = 0.4f;
+        Level.Frames(1);
+        slider.value = 0.2f;
+        Level.Frames(5);
+        Assert.Equal((20f, 0.2f), (level.body.transform.localEulerAngles.z, slider.value));
     }
 
     [Fact]
