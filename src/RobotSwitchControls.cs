@@ -103,9 +103,9 @@ public class RobotSwitchControls : MonoBehaviour
     /// <summary>
     /// Alpha 0 with interaction and raycast blocking off hides a group without deactivating it.
     /// </summary>
-    void CanvasControls(CanvasGroup obj, int aplha, bool interactable, bool blockRaycast)
+    void CanvasControls(CanvasGroup obj, int alpha, bool interactable, bool blockRaycast)
     {
-        obj.alpha = aplha;
+        obj.alpha = alpha;
         obj.interactable = interactable;
         obj.blocksRaycasts = blockRaycast;
     }
