@@ -10,7 +10,7 @@ public class CollisionDetection : MonoBehaviour
     public Animator TruckLoadAnimator;
     public Animator TruckParkedAnimator;
     public bool carLoaded, carParked, truckLoaded, truckParked;
-    string myobject;
+    string myTag;
     public GameObject timerImage;
     public Image timerImageForground;
 
@@ -18,7 +18,7 @@ public class CollisionDetection : MonoBehaviour
     {
         // The tag is read once here, so retagging after Start does not change which branch the
         // trigger handlers take.
-        myobject = gameObject.tag;
+        myTag = gameObject.tag;
     }
 
     private void Update()
@@ -33,7 +33,7 @@ public class CollisionDetection : MonoBehaviour
 
     private void OnTriggerEnter(Collider obj)
     {
-        if (myobject == "Car")
+        if (myTag == "Car")
         {
             if (obj.CompareTag("LoadingPoint"))
             {
@@ -49,7 +49,7 @@ public class CollisionDetection : MonoBehaviour
                 ParkedAnimator.SetTrigger("Parked");
             }
         }
-        else if (myobject == "Truck")
+        else if (myTag == "Truck")
         {
             if (obj.CompareTag("TruckLoadingPoint"))
             {
@@ -76,7 +76,7 @@ public class CollisionDetection : MonoBehaviour
     /// </summary>
     private void OnTriggerExit(Collider obj)
     {
-        if (myobject == "Car")
+        if (myTag == "Car")
         {
             if (obj.CompareTag("LoadingPoint"))
             {
@@ -89,7 +89,7 @@ public class CollisionDetection : MonoBehaviour
                 gameObject.GetComponent<RobotSwitchControls>().isParked = false;
             }
         }
-        else if (myobject == "Truck")
+        else if (myTag == "Truck")
         {
             if (obj.CompareTag("TruckLoadingPoint"))
             {

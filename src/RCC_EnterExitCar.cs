@@ -33,12 +33,12 @@ public class RCC_EnterExitCar : MonoBehaviour {
 	public bool isPlayerIn;					// Activated if the player is in.
 	bool opened;							// Opened.
 	bool temp;								// Bool for interact with actions.
-	string myobject;						// Used to get the tag of the vehicle which we interact with. (There are 2 tags: Truck and Car).
+	string myTag;							// Used to get the tag of the vehicle which we interact with. (There are 2 tags: Truck and Car).
 	void Start (){
 
 		// Read once, so retagging this object between Car and CarOff later never changes which
 		// branch runs.
-		myobject = gameObject.tag;
+		myTag = gameObject.tag;
 
 		// Getting controller.
 		carController = GetComponent<RCC_CarControllerV3> ();
@@ -121,11 +121,11 @@ public class RCC_EnterExitCar : MonoBehaviour {
         // Getting player inside of the car.
         isPlayerIn = true;
 
-		if (myobject == "Car") {
+		if (myTag == "Car") {
 			gameObject.tag = "Car";
 		}
 
-        if (myobject == "Truck") {
+        if (myTag == "Truck") {
 
             MakeChild();
 
@@ -230,7 +230,7 @@ public class RCC_EnterExitCar : MonoBehaviour {
 			GameObject.FindGameObjectWithTag("LoadingPoint").GetComponent<bl_MiniMapItem>().HideItem();
 			GameManager.Instance.TaskComplete();
 
-			if (myobject == "Car")
+			if (myTag == "Car")
 			{
 				
 				print(CounterManager.GetComponent<CounterManager>().loadCounter);
