@@ -32,7 +32,7 @@ public class RCC_EnterExitCar : MonoBehaviour {
 
 	public bool isPlayerIn;					// Activated if the player is in.
 	bool opened;							// Opened.
-	bool temp;								// Bool for interact with actions.
+	bool waiting;							// Set while waitTime runs after entering.
 	string myTag;							// Used to get the tag of the vehicle which we interact with. (There are 2 tags: Truck and Car).
 	void Start (){
 
@@ -76,10 +76,10 @@ public class RCC_EnterExitCar : MonoBehaviour {
 
 		// The key only exits after the waitTime lock from Act has cleared, so the same key press
 		// that entered cannot eject the player at once.
-		if (RCC_Settings.Instance.controllerType == RCC_Settings.ControllerType.Keyboard && Input.GetKeyDown (RCC_Settings.Instance.enterExitVehicleKB) && opened && !temp) {
+		if (RCC_Settings.Instance.controllerType == RCC_Settings.ControllerType.Keyboard && Input.GetKeyDown (RCC_Settings.Instance.enterExitVehicleKB) && opened && !waiting) {
 			GetOutCar ();
 			opened = false;
-			temp = false;
+			waiting = false;
 		}
 
 		// Control is reasserted every frame from isPlayerIn.
@@ -93,7 +93,7 @@ public class RCC_EnterExitCar : MonoBehaviour {
 		GameObject.FindGameObjectWithTag ("MiniMap").GetComponent<bl_MiniMap> ().m_Target = player.gameObject;
 		GetOut();
 		opened = false;
-		temp = false;
+		waiting = false;
 	}
 	/// <summary>
 	/// Stores the player first, because GetIn and GetOut move this object; player stays unset until
@@ -104,13 +104,13 @@ public class RCC_EnterExitCar : MonoBehaviour {
 		player = fpsplayer;
 
         // Execute action.
-		if (!opened && !temp) {
+		if (!opened && !waiting) {
 
 			GetIn ();
 			opened = true;
-			temp = true;
+			waiting = true;
 			yield return new WaitForSeconds(waitTime);
-			temp = false;
+			waiting = false;
 		}
 
 	}
