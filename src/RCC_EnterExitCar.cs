@@ -185,7 +185,7 @@ public class RCC_EnterExitCar : MonoBehaviour {
 
 		// Runs before the load checks below, so a car retagged CarOff during this same exit is
 		// only released on a later exit.
-		truckparked();
+		UnChild();
 		// Getting player outside of the car.
 		isPlayerIn = false;
         GameManager.Instance.SwitchPlayer(0);
@@ -273,7 +273,7 @@ public class RCC_EnterExitCar : MonoBehaviour {
 	}
 
 	//Make the parent Null
-	void truckparked()
+	void UnChild()
 	{
 		carObjects = GameObject.FindGameObjectsWithTag("CarOff");
 
